@@ -64,7 +64,7 @@ namespace Netcad.Modules
                 ID = (UInt16)18200,//основная конфигурация
                 Name = ModuleHelpers.ModuleNameInMenu + "|&" + ModuleHelpers.NETWORK_SETTING_TEXT,
                 RegMenu = true,
-                DllHandle = Convert.ToUInt32(GetHINSTANCE()),
+                DllHandle = unchecked((UInt32)GetHINSTANCE()),
                 ShortModuleName = "NCNetwork",
                 Hint = ModuleHelpers.NETWORK_SETTING_HINT,
                 HelpID = (UInt16)ModuleHelpers.NETWORK_SETTING_HELPID,
