@@ -97,9 +97,9 @@ namespace Netcad.Modules
 
         internal Int32 GetHINSTANCE()
         {
-            // ToInt32 truncates the handle on a 64-bit process; the menu item converts it to
+            // The handle is truncated on a 64-bit process; the menu item converts it to
             // UInt32 as its DllHandle.
-            Int32 baseAdress = Marshal.GetHINSTANCE(GetType().Module).ToInt32();
+            Int32 baseAdress = unchecked((Int32)Marshal.GetHINSTANCE(GetType().Module).ToInt64());
             return baseAdress;
         }
 
