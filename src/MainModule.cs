@@ -85,10 +85,10 @@ namespace Netcad.Modules
                         // the licence controller's command filter decides which of its commands
                         // appear; this module is passed as the command handler, so ribbon clicks
                         // come back through Execute.
-                        var list4 = ribbonManager.GetRIBAsGUIDetailsList(Path.Combine(
+                        var ribbonItems = ribbonManager.GetRIBAsGUIDetailsList(Path.Combine(
                                         Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
                                         "NCNetwork.RIB"), "NCNetwork", ncLis.GetCommandFilter(), this.ModuleHInstance, this);
-                        ribbonManager.RegisterMenu(list4, this);
+                        ribbonManager.RegisterMenu(ribbonItems, this);
                     }
             }
 
