@@ -99,8 +99,7 @@ namespace Netcad.Modules
         {
             // The handle is truncated on a 64-bit process; the menu item converts it to
             // UInt32 as its DllHandle.
-            Int32 baseAdress = unchecked((Int32)Marshal.GetHINSTANCE(GetType().Module).ToInt64());
-            return baseAdress;
+            return unchecked((Int32)Marshal.GetHINSTANCE(GetType().Module).ToInt64());
         }
 
         protected override Boolean OnBeforeEvent(NetcadEventArgs e)
