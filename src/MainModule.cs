@@ -61,13 +61,13 @@ namespace Netcad.Modules
             // ID 18200 must match the case in Execute, because menu clicks are routed there by ID.
             e.Register(new NetcadMenuItem()
             {
-                ID = (UInt16)18200,//основная конфигурация
+                ID = 18200,//основная конфигурация
                 Name = ModuleHelpers.ModuleNameInMenu + "|&" + ModuleHelpers.NETWORK_SETTING_TEXT,
                 RegMenu = true,
                 DllHandle = unchecked((UInt32)GetHINSTANCE()),
                 ShortModuleName = "NCNetwork",
                 Hint = ModuleHelpers.NETWORK_SETTING_HINT,
-                HelpID = (UInt16)ModuleHelpers.NETWORK_SETTING_HELPID,
+                HelpID = ModuleHelpers.NETWORK_SETTING_HELPID,
 
             });
 
