@@ -110,9 +110,9 @@ namespace Netcad.Modules
                 // Parameter 91 is read before the change happens, so the ID still belongs to the
                 // coordinate system being replaced; the ID out-argument is required by the call
                 // but is not used here.
-                int FirstTN = NetcadApplication.CurrentCOM.Params.NC_GetLongParam(91, System.IntPtr.Zero, ref id);
+                int tn = NetcadApplication.CurrentCOM.Params.NC_GetLongParam(91, System.IntPtr.Zero, ref id);
                 // удаление из сетевой конфигурации TN по ID
-                NetworkRibMenu.RemoveTN(FirstTN);
+                NetworkRibMenu.RemoveTN(tn);
             }
             // The base handler still runs after the removal, and its result is returned.
             return base.OnBeforeEvent(e);
